@@ -85,8 +85,8 @@ if(EndType != 2){
 	// Index 8 is only a fallback; EndType 1 to 3 replace it below.
 	TOPString = GameInfos.Languages[GameInfos.languageID][8];
 mainclick = (AudioClip)Resources.Load("Sounds/Effects/mainclick");
-	// A player without a saved balance is shown 100.
-	coins = PlayerPrefs.GetInt ("coins", 100);
+	// A player without a saved balance is shown 1000, the save's default.
+	coins = PlayerPrefs.GetInt ("coins", 1000);
 if(GameInfos.EndType == 1){
 TOPString = GameInfos.Languages[GameInfos.languageID][9];
 }else if(GameInfos.EndType == 2){

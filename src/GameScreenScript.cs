@@ -321,8 +321,8 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	private float shipactualx = 0;
 
 	/// <summary>
-	/// Time since lastclickingtime: more than 15 s gives 1 star, more than 8 s gives 2, otherwise
-	/// 3.
+	/// Time since the move before (lastclickingtime): more than 15 s gives 1 star, more than 8 s
+	/// gives 2, otherwise 3.
 	/// </summary>
 	private void CheckCLickingTime() {
 		if (DateTime.Now.Subtract(lastclickingtime).TotalSeconds > 15) {
@@ -332,6 +332,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		}else if (DateTime.Now.Subtract(lastclickingtime).TotalSeconds <= 8) {
 			EditEndRating(3);
 		}
+		lastclickingtime = DateTime.Now;
 	}
 
 	private void ResetSelecting() {
@@ -841,13 +842,14 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	}
 	
 	/// <summary>
-	/// Tool counts are refreshed every second so purchases made in the shop appear. While paused,
-	/// the clocks stop.
+	/// Tool counts and coins are refreshed every second so purchases made in the shop appear.
+	/// While paused, the clocks stop.
 	/// </summary>
 	private void ScriptUpdatingLong () {
 		if (!GameInfos.GamePaused) {
 			removeanimalscount = PlayerPrefs.GetInt ("removeanimalscount", 5);
 			removelinescount = PlayerPrefs.GetInt ("removelinescount", 10);
+			coins = PlayerPrefs.GetInt ("coins", 1000);
 			
 			if (GameInfos.GameType == 3) {
 				seconds++;
