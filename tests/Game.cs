@@ -58,8 +58,12 @@ static class Game {
 		Run("wait 1");
 	}
 
+	/// <summary>Opens the level drawer, unless it is open, and starts a level from it.</summary>
 	public static void StartLevel(int level){
-		Click("Translated/EN/PlayHD");
+		string[] play = Items("button").FirstOrDefault(parts => parts[5].EndsWith("/PlayHD"));
+		if(play != null){
+			Click(play[5]);
+		}
 		Click(Items("button").Where(parts => parts[5].StartsWith("Other/level")).ElementAt(level - 1));
 		Run("wait 1");
 	}
@@ -88,9 +92,11 @@ static class Game {
 		}
 	}
 
-	/// <summary>Drags through these cells, given as x y pairs, then lets the board settle.</summary>
+	/// <summary>
+	/// Drags through these cells, given as x y pairs, or clicks one, then lets the board settle.
+	/// </summary>
 	public static void Drag(params int[] cells){
-		string command = "drag";
+		string command = cells.Length == 2 ? "click" : "drag";
 		for(int i = 0; i < cells.Length; i += 2){
 			GameScreenScript.AnimalButton tile = Tile(cells[i], cells[i + 1]);
 			command += " " + (int)(tile.RealX + 30) + " " + (int)(tile.RealY + 30);
