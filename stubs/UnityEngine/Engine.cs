@@ -75,10 +75,7 @@ namespace UnityEngine {
 		public static int outputSampleRate = 44100;
 	}
 
-	public class YieldInstruction {
-	}
-
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForSeconds {
 		internal float seconds;
 
 		public WaitForSeconds(float seconds){
@@ -86,7 +83,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Coroutine : YieldInstruction {
+	public class Coroutine {
 		IEnumerator routine;
 		internal double resumeAt;
 		internal bool done;

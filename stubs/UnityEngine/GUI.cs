@@ -106,7 +106,7 @@ namespace UnityEngine {
 		}
 
 		static void Record(string kind, Rect position, string what){
-			Engine.drawing.Add(kind + " " + Math.Round(position.x) + " " + Math.Round(position.y) + " " + Math.Round(position.width) + " " + Math.Round(position.height) + " " + what);
+			Engine.drawing.Add(kind + " " + (int)Math.Round(position.x) + " " + (int)Math.Round(position.y) + " " + (int)Math.Round(position.width) + " " + (int)Math.Round(position.height) + " " + what);
 		}
 	}
 

@@ -118,7 +118,6 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None,
 		Escape
 	}
 
