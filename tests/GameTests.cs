@@ -74,7 +74,6 @@ public class GameTests {
 		Assert.True(Game.Shows("label", "LEVEL COMPLETED!"));
 		Assert.Equal(3, Game.Pref("Level1"));
 		Assert.Equal(1000 + 560 / 30 * 3, Game.Pref("coins"));
-		Assert.True(Game.Shows("label", (1000 + 560 / 30 * 3).ToString()));
 		Assert.Equal(0, Game.Pref("Level2"));
 		Game.Click("Other/empty");
 		Assert.True(Game.Shows("label", "Level: 2"));
@@ -178,18 +177,24 @@ public class GameTests {
 		Assert.Contains("scene 1 EndSceneScript", Game.Output.ToString());
 		Assert.True(Game.Shows("label", "Score: 30"));
 		Assert.Equal(30, Game.Pref("maxtimed"));
+		Assert.True(Game.Shows("label", "1000"));
 		Assert.True(Game.Shows("texture", "Translated/EN/GameMenuHD"));
 		Game.Click("Other/empty");
 		Assert.True(Game.Shows("button", "Translated/EN/PlayHD"));
 	}
 
 	[Fact]
-	public void EndScreenCountsTheGameAndShowsTheBalance(){
+	public void EndScreenCountsTheGamesAndShowsTheBalance(){
 		Game.Start();
-		Game.Click("Translated/EN/TimedModeHD");
-		Game.Run("wait 302");
+		Game.StartLevel(1);
+		Game.Finish();
 		Assert.Equal(1, Game.Pref("games"));
-		Assert.True(Game.Shows("label", "1000"));
+		Game.Run("key Escape");
+		Game.Run("wait 1");
+		Game.StartLevel(1);
+		Game.Finish();
+		Assert.Equal(2, Game.Pref("games"));
+		Assert.True(Game.Shows("label", Game.Pref("coins").ToString()));
 	}
 
 	[Fact]
