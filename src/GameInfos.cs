@@ -168,12 +168,12 @@ public static class GameInfos {
 			if(GUI.Button(new Rect(window.x+padding, window.y+line*3, buttonsize, buttonsize), string.Empty, HammerStyle)){
 				BuyPack("removeanimalscount", 5, HammerPackPrice);
 			}
-			GUI.Label(new Rect(textx, window.y+line*3.25f, window.width-textx, line), PackSize+" x "+texts[26]+" "+texts[28]+": "+HammerPackPrice+" "+texts[13], TextStyle);
+			GUI.Label(new Rect(textx, window.y+line*3.25f, window.x+window.width-padding-textx, line), PackSize+" x "+texts[26]+" "+texts[28]+": "+HammerPackPrice+" "+texts[13], TextStyle);
 
 			if(GUI.Button(new Rect(window.x+padding, window.y+line*4.75f, buttonsize, buttonsize), string.Empty, SawStyle)){
 				BuyPack("removelinescount", 10, SawPackPrice);
 			}
-			GUI.Label(new Rect(textx, window.y+line*5, window.width-textx, line), PackSize+" x "+texts[26]+" "+texts[27]+": "+SawPackPrice+" "+texts[13], TextStyle);
+			GUI.Label(new Rect(textx, window.y+line*5, window.x+window.width-padding-textx, line), PackSize+" x "+texts[26]+" "+texts[27]+": "+SawPackPrice+" "+texts[13], TextStyle);
 
 			// The reward itself comes from GameScreenScript's ad callback.
 			if(!CoinBonusRunning && CoinBonusCount<CoinBonusLimit){
@@ -182,7 +182,7 @@ public static class GameInfos {
 					CoinBonusCount++;
 					RunCoinBonus = true;
 				}
-				GUI.Label(new Rect(textx, window.y+line*6.75f, window.width-textx, line), texts[20]+": +100 "+texts[13], TextStyle);
+				GUI.Label(new Rect(textx, window.y+line*6.75f, window.x+window.width-padding-textx, line), texts[20]+": +100 "+texts[13], TextStyle);
 			}
 		}
 

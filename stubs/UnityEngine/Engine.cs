@@ -191,7 +191,7 @@ namespace UnityEngine {
 				Call(behaviour, "Update");
 			}
 			foreach(Repeating repeating in invokes.ToArray()){
-				while(invokes.Contains(repeating) && time >= repeating.next - Epsilon){
+				while(time >= repeating.next - Epsilon){
 					repeating.next += repeating.rate;
 					Call(repeating.behaviour, repeating.method);
 				}
