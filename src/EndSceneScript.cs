@@ -77,7 +77,7 @@ float woodsize2 = Screen.height / 10;
 
 void Awake(){
 // Counts a finished game and stores the running total under the "games" key.
-if(EndType != 2){
+if(GameInfos.EndType != 2){
 	GameInfos.TotalGames ++;
 	PlayerPrefs.SetInt ("games", GameInfos.TotalGames);
 	GameInfos.SaveMiniStats();
@@ -223,7 +223,7 @@ for(int i=0;i<=50;i++){
 	  	return new Color32(r,g,b, 255);
 	}
 void OnGUI () {
-	if (Input.GetKeyDown(KeyCode.Escape))
+	if (Input.GetKeyDown(KeyCode.Escape) && Event.current.type == EventType.Repaint)
     {
 	StartCoroutine(MainScene(true));
     }
@@ -236,12 +236,12 @@ if(Input.GetMouseButton (0)){
 	}
 	// Swings the sky between -20 and +20 degrees at 3 degrees per second, turning around at each
 	// limit.
-	if(skysmer == 1){
+	if(skysmer == 1 && Event.current.type == EventType.Repaint){
 	skyrotating += 3*Time.deltaTime;
 	if(skyrotating >= 20){
 		skysmer = 2;
 		} 
-}else if(skysmer == 2){
+}else if(skysmer == 2 && Event.current.type == EventType.Repaint){
 	skyrotating -= 3*Time.deltaTime;
 	if(skyrotating <= -20){
 		skysmer = 1;
@@ -261,8 +261,10 @@ if(Input.GetMouseButton (0)){
 
 		// Both strips move right at 60 px per second. When one passes the right edge it jumps to
 		// 0.98 screen widths left of the other, keeping a 2% overlap.
+		if(Event.current.type == EventType.Repaint){
 		waterposition += 60*Time.deltaTime;
 	waterposition2 += 60*Time.deltaTime;
+		}
 	if(waterposition >= Screen.width){
 		waterposition = waterposition2 - Screen.width * 0.98f;
 }else if(waterposition2 >= Screen.width){

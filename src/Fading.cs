@@ -13,7 +13,9 @@ public float fadeSpeed = 2;
 	/// Alpha starts at 1 with direction -1, so each scene opens fully covered and fades in.
 	/// </summary>
 	void OnGUI(){
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		if(Event.current.type == EventType.Repaint){
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		}
 		alpha = Mathf.Clamp01(alpha);
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		GUI.depth  = drawDepth;

@@ -14,7 +14,9 @@ public bool fadeenabled;
 	/// After half a second alpha is already 0.
 	/// </summary>
 	void OnGUI(){
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		if(Event.current.type == EventType.Repaint){
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		}
 		alpha = Mathf.Clamp01(alpha);
 		if(fadeenabled){
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

@@ -275,7 +275,8 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		}
 		
 		if (percentcomplete >= 100) {
-			if (GameInfos.GameType == 1) {
+			if (GameInfos.GameType == 1 && !endgamestarted) {
+				endgamestarted = true;
 				StartCoroutine(EndGame(1));
 			}else if (GameInfos.GameType == 2) {
 				PlayEffects(4);
@@ -293,6 +294,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	}
 	
 	private int endrating = 3;
+	private bool endgamestarted;
 	private DateTime StartGameTime = DateTime.Now;
 	
 	/// <summary>
@@ -910,8 +912,8 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	}
 	
 	private void ShowCombo(int combocount) {
-		CalcComboNumber();
 		combonumber = combocount;
+		CalcComboNumber();
 		combosize = combostartsize;
 		comboanim = 0;
 		combostep = 0;
@@ -1452,7 +1454,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 				}
 			}
 			
-			if (opravujem) {
+			if (opravujem && Event.current.type == EventType.Repaint) {
 				opravastep += 0.825f*Time.deltaTime;
 			}
 			
@@ -1496,7 +1498,9 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			if (!GameInfos.HowToPlayVisible && !GameInfos.ShopVisible) {
 			
 			foreach (AnimalButton button in AnimalButtons) {
-				button.AnimateTick();
+				if (Event.current.type == EventType.Repaint) {
+					button.AnimateTick();
+				}
 				
 				if (removeanimalsclicked) {
 					if (removeanimalsID == button.AnimalID) {
@@ -1625,7 +1629,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			GUI.Label(new Rect(Screen.width/2-measuredstats1/2+statssize/5,Screen.height-statssize*0.83f, statssize, statssize2), removeanimalscount.ToString(), MiniStatsStyle);
 			GUI.Label(new Rect(Screen.width/2-measuredstats2/2+statssize/3.4f+statssize,Screen.height-statssize*0.83f, statssize, statssize2), removelinescount.ToString(), MiniStatsStyle2);
 			
-			GUI.Label(new Rect(Screen.width/2-measuredstats3/2+statssize/5.4f-statssize,Screen.height-statssize*0.83f, statssize, statssize2), coins.ToString(), MiniStatsStyle2);
+			GUI.Label(new Rect(Screen.width/2-measuredstats3/2+statssize/5.4f-statssize,Screen.height-statssize*0.83f, statssize, statssize2), coins.ToString(), MiniStatsStyle3);
 			
 			GUI.Label(new Rect(Screen.width/2-measuredstats2/2+statssize/3.4f+statssize,Screen.height-statssize*1.1f, statssize, statssize2), GameInfos.Languages[GameInfos.languageID][26], MiniMenuStyleBlack);
 			GUI.Label(new Rect(Screen.width/2-measuredstats2/2+statssize/3.4f+statssize,Screen.height-statssize*1.0f, statssize, statssize2), GameInfos.Languages[GameInfos.languageID][27], MiniMenuStyleBlack);

@@ -601,7 +601,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	void OnGUI(){
 		if(guiloaded){
 			
-			if(skysmer==1){
+			if(skysmer==1 && Event.current.type == EventType.Repaint){
 				// The sky swings between -20 and +20 degrees at 3 degrees per second, so about
 				// 13.3 s each way. skysmer 1 means rising and 2 means falling.
 				skyrotating += 3 * Time.deltaTime;
@@ -609,7 +609,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 					skysmer=2;
 				}
 			}
-			else if(skysmer ==2 ){
+			else if(skysmer ==2 && Event.current.type == EventType.Repaint){
 				skyrotating -= 3 * Time.deltaTime;
 				if(skyrotating<=-20){
 					skysmer=1;
@@ -680,7 +680,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 				//animacia loga
 				logomax = 25+(Screen.height/70);
 				logomin = 25-(Screen.height/70);
-				if(logostep==1){
+				if(logostep==1 && Event.current.type == EventType.Repaint){
 					// Lerp with 0.8*deltaTime only approaches the target and never reaches it. The
 					// ±1 margin is what flips logostep.
 					logoYpos = Vector2.Lerp(logoYpos,new Vector2(0,logomax),0.8f * Time.deltaTime);
@@ -688,7 +688,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 						logostep=2;
 					}
 				}
-				else if(logostep==2){
+				else if(logostep==2 && Event.current.type == EventType.Repaint){
 					logoYpos = Vector2.Lerp(logoYpos,new Vector2(0,logomin),0.8f * Time.deltaTime);
 					if(logoYpos.y<=logomin+1){
 						logostep=1;

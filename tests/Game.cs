@@ -92,16 +92,19 @@ static class Game {
 		}
 	}
 
-	/// <summary>
-	/// Drags through these cells, given as x y pairs, or clicks one, then lets the board settle.
-	/// </summary>
-	public static void Drag(params int[] cells){
+	/// <summary>The drag through these cells, given as x y pairs, or the click on one.</summary>
+	public static string Move(params int[] cells){
 		string command = cells.Length == 2 ? "click" : "drag";
 		for(int i = 0; i < cells.Length; i += 2){
 			GameScreenScript.AnimalButton tile = Tile(cells[i], cells[i + 1]);
 			command += " " + (int)(tile.RealX + 30) + " " + (int)(tile.RealY + 30);
 		}
-		Run(command);
+		return command;
+	}
+
+	/// <summary>Makes that move, then lets the board settle.</summary>
+	public static void Drag(params int[] cells){
+		Run(Move(cells));
 		Run("wait 4");
 	}
 

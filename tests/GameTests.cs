@@ -77,6 +77,15 @@ public class GameTests {
 		Assert.Equal(0, Game.Pref("Level2"));
 		Game.Click("Other/empty");
 		Assert.True(Game.Shows("label", "Level: 2"));
+		// A chain made during the fade after the target ends the level only once.
+		Game.NoChains();
+		Game.Animal(10, Game.Snake(40));
+		Game.Animal(19, 1, 8, 2, 8, 3, 8);
+		string duringFade = Game.Move(1, 8, 2, 8, 3, 8);
+		Game.Run(Game.Move(Game.Snake(40)));
+		Game.Run(duringFade);
+		Game.Run("wait 4");
+		Assert.Equal(1000 + 560 / 30 * 3 + 400 / 30 * 3, Game.Pref("coins"));
 	}
 
 	[Fact]

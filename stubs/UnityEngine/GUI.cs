@@ -36,12 +36,20 @@ namespace UnityEngine {
 		}
 	}
 
+	public enum EventType {
+		Repaint
+	}
+
 	public class Event {
 		public Vector2 mousePosition;
+		public EventType type;
 
-		/// <summary>The mouse, top-left origin, y down.</summary>
+		/// <summary>
+		/// The mouse, top-left origin, y down. OnGUI runs once a frame here, so every call is the
+		/// frame's repaint.
+		/// </summary>
 		public static Event current {
-			get { return new Event { mousePosition = Input.position }; }
+			get { return new Event { mousePosition = Input.position, type = EventType.Repaint }; }
 		}
 	}
 
