@@ -313,10 +313,10 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	
 	private DateTime lastclickingtime = DateTime.Now;
 
-	private float logomax;
-	private float logomin;
+	private float shipmaxy;
+	private float shipminy;
 
-	private int logostep = 1;
+	private int shipstep = 1;
 	private Vector2 shipxpos = new Vector2 (0, 0);
 	private Vector2 shipYpos = new Vector2 (0, 0);
 
@@ -326,7 +326,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	/// Time since the move before (lastclickingtime): more than 15 s gives 1 star, more than 8 s
 	/// gives 2, otherwise 3.
 	/// </summary>
-	private void CheckCLickingTime() {
+	private void CheckClickingTime() {
 		if (DateTime.Now.Subtract(lastclickingtime).TotalSeconds > 15) {
 			EditEndRating(1);
 		}else if (DateTime.Now.Subtract (lastclickingtime).TotalSeconds > 8) {
@@ -343,7 +343,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		OvplyvneneX.Clear();
 
 		if (removeanimalsclicked) {
-			CheckCLickingTime();
+			CheckClickingTime();
 			PlayEffects(4);
 			// The count is re-read from PlayerPrefs before decrementing, so purchases stored
 			// elsewhere are not overwritten. The default of 5 matches Awake and
@@ -382,7 +382,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			CheckIfCompleted ();
 
 		}else if (removelineclicked) {
-			CheckCLickingTime();
+			CheckClickingTime();
 			PlayEffects(4);
 			removelinescount = PlayerPrefs.GetInt ("removelinescount", 10);
 			removelinescount--;
@@ -431,7 +431,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 					ShowCombo(SelectedButtons.Count);
 				}
 				
-				CheckCLickingTime();
+				CheckClickingTime();
 				Buzz ();
 				// 10 points per tile. For example, a 6-tile chain adds 60.
 				actualscore += 10 * SelectedButtons.Count;
@@ -464,22 +464,22 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		
 		// Endless mode writes a new best score as soon as it is beaten, not only at game end.
 		if (GameInfos.GameType == 3) {
-			tmpvar = PlayerPrefs.GetInt ("maxendless", 0);
-			if (actualscore>tmpvar) {
+			maxendless = PlayerPrefs.GetInt ("maxendless", 0);
+			if (actualscore>maxendless) {
 				PlayerPrefs.SetInt("maxendless", actualscore);
 				GameInfos.MaxEndless = actualscore;
 			}
 		}
 	}
 	
-	private int tmpvar;
+	private int maxendless;
 
 	/// <summary>
 	/// Clears the whole board without scoring. Every column is marked so compaction refills all of
 	/// it.
 	/// </summary>
 	private void RemoveAll () {
-		CheckCLickingTime();
+		CheckClickingTime();
 		measurestats = true;
 		List<AnimalButton> bolasvymazani = new List<AnimalButton>();
 					
@@ -980,20 +980,20 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	
 		shipxpos = Vector2.Lerp(shipxpos, new Vector2(shipactualx, shipactualx), 0.8f*Time.deltaTime);
 
-		logomax = 0;
-		logomin = -20;
+		shipmaxy = 0;
+		shipminy = -20;
 
 		// Lerp only approaches its target, so the direction flips within 1 unit of each end
 		// instead of waiting for an exact match.
-		if (logostep == 1) {
-						shipYpos = Vector2.Lerp (shipYpos, new Vector2 (0, logomax), 0.8f * Time.deltaTime);
-						if (shipYpos.y >= logomax - 1) {
-								logostep = 2;
+		if (shipstep == 1) {
+						shipYpos = Vector2.Lerp (shipYpos, new Vector2 (0, shipmaxy), 0.8f * Time.deltaTime);
+						if (shipYpos.y >= shipmaxy - 1) {
+								shipstep = 2;
 						}
-		} else if (logostep == 2) {
-						shipYpos = Vector2.Lerp (shipYpos, new Vector2 (0, logomin), 0.8f * Time.deltaTime);
-						if (shipYpos.y <= logomin + 1) {
-							logostep = 1;
+		} else if (shipstep == 2) {
+						shipYpos = Vector2.Lerp (shipYpos, new Vector2 (0, shipminy), 0.8f * Time.deltaTime);
+						if (shipYpos.y <= shipminy + 1) {
+							shipstep = 1;
 						}
 		}
 		
@@ -1245,7 +1245,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			}
 		}
 		
-		public void ModeDown() {
+		public void MoveDown() {
 			Y ++;
 			TargetY = blockpaddingy + startgamey + blocksizeheight * Y - blocksizeheight;
 			Animating = true;
@@ -1423,7 +1423,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 							checkingmovement = GetAnimalButtonFromXY(ovplyvnenyX, y);
 							if (checkingmovement != null) {
 								movedetected = true;
-								checkingmovement.ModeDown();
+								checkingmovement.MoveDown();
 								posledniY++;
 							}
 						}
@@ -1572,10 +1572,10 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			if (opravujem) {
 				if (opravastep < 3) {
 					if (BonusShow.Count>0) {
-						foreach (Rect elemwnt in BonusShow) {
+						foreach (Rect element in BonusShow) {
 							// The coin shrinks as opravastep grows. At 2 it is half the block
 							// size, shifted 10 px.
-							GUI.DrawTexture (new Rect (elemwnt.x + opravastep * 5, elemwnt.y + opravastep * 5, blocksizewidth / opravastep, blocksizeheight / opravastep), CoinTexture);
+							GUI.DrawTexture (new Rect (element.x + opravastep * 5, element.y + opravastep * 5, blocksizewidth / opravastep, blocksizeheight / opravastep), CoinTexture);
 						}
 					}
 				} else {
