@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Globalization;
-using System.Collections;
 /// <summary>
 /// End-of-round screen drawn entirely in OnGUI. Awake loads textures and fits font sizes once.
 /// OnGUI animates the background and picks the main button by GameInfos.EndType: 1 next level, 2
@@ -60,7 +59,7 @@ float woodsize2 = Screen.height / 10;
 	IEnumerator StartGame(int levelid) {
 		GameInfos.LevelID = levelid;
 		GameInfos.GameType = 1;
-		float fadetime = Camera.main.GetComponent<Fading>().BeginFade(1);//fade out
+		Camera.main.GetComponent<Fading>().BeginFade(1);//fade out
 		yield return new WaitForSeconds(0.5f);
 		Application.LoadLevel(2);
 }
@@ -70,7 +69,7 @@ float woodsize2 = Screen.height / 10;
 	/// </summary>
 	IEnumerator MainScene(bool levels) {
 		GameInfos.LevelsVisible = levels;
-		float fadetime = Camera.main.GetComponent<Fading>().BeginFade(1);//fade out
+		Camera.main.GetComponent<Fading>().BeginFade(1);//fade out
 		yield return new WaitForSeconds(0.5f);
 		Application.LoadLevel(0);
 }

@@ -267,7 +267,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	/// With ShipMaxX 720 the ship then aims at x = 7.2 * 50 = 360.
 	/// </summary>
 	private void CheckIfCompleted() {
-		percentcomplete = Convert.ToInt32(((actualscore * 100)/GameInfos.MaxScore));
+		percentcomplete = (actualscore * 100)/GameInfos.MaxScore;
 
 		casticka = ShipMaxX/100;
 		if (GameInfos.GameType == 1) {
@@ -533,7 +533,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		}
 		
 		GameInfos.EndType = endtype;
-		float fadetime = Camera.main.GetComponent<FadingNoStart>().BeginFade (1);
+		Camera.main.GetComponent<FadingNoStart>().BeginFade (1);
 		yield return new WaitForSeconds (1);
 		Application.LoadLevel (1);
 		yield return null;
@@ -547,7 +547,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			GameInfos.SaveMiniStats();
 		}
 		GameInfos.LevelsVisible = levels;
-		float fadetime = Camera.main.GetComponent<FadingNoStart>().BeginFade (1);
+		Camera.main.GetComponent<FadingNoStart>().BeginFade (1);
 		yield return new WaitForSeconds (0.5f);
 		LoadANewLevel (0);
 	}
@@ -1192,8 +1192,7 @@ public class GameScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		byte r = byte.Parse(hex.Substring(0,2), System.Globalization.NumberStyles.HexNumber);
 		byte g = byte.Parse(hex.Substring(2,2), System.Globalization.NumberStyles.HexNumber);
 		byte b = byte.Parse(hex.Substring(4,2), System.Globalization.NumberStyles.HexNumber);
-		Color32 color_32 = new Color32(r,g,b,255);
-		return color_32;
+		return new Color32(r,g,b,255);
 	}
 	
 	/// <summary>

@@ -87,11 +87,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	
 	int selectedlevelid = 1;
 	
-	Texture tmptexture;
 	GUIStyle tmpstyle;
-	float tmpx;
-	float tmpy;
-	float tmpsize;
 	
 	GUIStyle NormalButtonStyle = new GUIStyle();
 	GUIStyle DisabledButtonStyle = new GUIStyle();
@@ -172,11 +168,8 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			else{
 				tmpstyle = NormalButtonStyle;
 			}
-			tmpx = x;
-			tmpy = y;
-			tmpsize = buttonsize;
 			
-			if(GUI.Button(new Rect(tmpx,tmpy,tmpsize,tmpsize),string.Empty,tmpstyle)){
+			if(GUI.Button(new Rect(x,y,buttonsize,buttonsize),string.Empty,tmpstyle)){
 				int lockstatus =PlayerPrefs.GetInt("Level"+levelid, -1);
 				// Levels 1 to 3 can always be started, even if their saved value is -1. Other
 				// levels need a saved value other than -1.
@@ -192,7 +185,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			// The middle star is centred under the button, and the side stars sit 1.1 star widths
 			// away, leaving a 10% gap. The row starts at buttonsize/1.4, about 71% down the
 			// button.
-			float lifesx = tmpx+tmpsize/2 - lifesize/2;
+			float lifesx = x+buttonsize/2 - lifesize/2;
 			
 			if(lifes!=-1){
 				if(lifes>=1){
@@ -218,13 +211,13 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			MeasureLevel(levelid);
 			// Centre the number on the button using its measured size. The woodpadding/2 offset
 			// moves it slightly down.
-			GUI.Label(new Rect(tmpx+tmpsize/2-actuallevelx/2,tmpy+tmpsize/2-actuallevely/2+woodpadding/2,tmpsize,tmpsize),levelid.ToString(),LevelFontStyle);
+			GUI.Label(new Rect(x+buttonsize/2-actuallevelx/2,y+buttonsize/2-actuallevely/2+woodpadding/2,buttonsize,buttonsize),levelid.ToString(),LevelFontStyle);
 			
 		}
 	}
 	
 	IEnumerator PlayScene(int id){
-		float fadetime = Camera.main.GetComponent<Fading> ().BeginFade (1);
+		Camera.main.GetComponent<Fading> ().BeginFade (1);
 		yield return new WaitForSeconds(0.5f);
 		Application.LoadLevel(id);
 	}
@@ -245,7 +238,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			GameInfos.LevelID = levelid;
 		}
 		GameInfos.GameType = newtype;
-		float fadetime = Camera.main.GetComponent<Fading> ().BeginFade (1);
+		Camera.main.GetComponent<Fading> ().BeginFade (1);
 		// Wait out the fade before switching scenes.
 		yield return new WaitForSeconds(0.5f);
 		LoadANewLevel(2);
@@ -370,16 +363,16 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	/// </summary>
 	IEnumerator showleveldrawer(bool show){
 		if(show){
-			float fadetime = Camera.main.GetComponent<Fading> ().BeginFade (1);
+			Camera.main.GetComponent<Fading> ().BeginFade (1);
 			yield return new WaitForSeconds(0.5f);
 			GameInfos.LevelsVisible=true;
-			fadetime = Camera.main.GetComponent<Fading> ().BeginFade (-1);
+			Camera.main.GetComponent<Fading> ().BeginFade (-1);
 		}
 		else{
-			float fadetime = Camera.main.GetComponent<Fading> ().BeginFade (1);
+			Camera.main.GetComponent<Fading> ().BeginFade (1);
 			yield return new WaitForSeconds(0.5f);
 			GameInfos.LevelsVisible = false;
-			fadetime = Camera.main.GetComponent<Fading> ().BeginFade (-1);
+			Camera.main.GetComponent<Fading> ().BeginFade (-1);
 		}
 		yield return null;
 	}
@@ -466,8 +459,6 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 
 		
 		GameInfos.LoadFunctions();
-		
-		int i=0;
 		
 		Buttontextures[0]=(Texture)Resources.Load("Other/level");
 		Buttontextures[1]=(Texture)Resources.Load("Other/leveldisabled");
