@@ -87,7 +87,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	
 	int selectedlevelid = 1;
 	
-	GUIStyle tmpstyle;
+	GUIStyle levelbuttonstyle;
 	
 	GUIStyle NormalButtonStyle = new GUIStyle();
 	GUIStyle DisabledButtonStyle = new GUIStyle();
@@ -108,7 +108,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 	float horizontalspacing;
 	float verticalspacing;
 	
-	bool alowclosing = true;
+	bool allowclosing = true;
 	
 	float woodsize2 = Screen.height/10;
 	float closesize;
@@ -163,13 +163,13 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 		if(guiloaded){
 			
 			if(lifes==-1){
-				tmpstyle = DisabledButtonStyle;
+				levelbuttonstyle = DisabledButtonStyle;
 			}
 			else{
-				tmpstyle = NormalButtonStyle;
+				levelbuttonstyle = NormalButtonStyle;
 			}
 			
-			if(GUI.Button(new Rect(x,y,buttonsize,buttonsize),string.Empty,tmpstyle)){
+			if(GUI.Button(new Rect(x,y,buttonsize,buttonsize),string.Empty,levelbuttonstyle)){
 				int lockstatus =PlayerPrefs.GetInt("Level"+levelid, -1);
 				// Levels 1 to 3 can always be started, even if their saved value is -1. Other
 				// levels need a saved value other than -1.
@@ -607,48 +607,48 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 				}
 			}
 			
-			float tmpsrysize = Screen.width*1.5f;
-			float tmpsrysize2 = Screen.height*1.5f;
+			float backgroundwidth = Screen.width*1.5f;
+			float backgroundheight = Screen.height*1.5f;
 
 			// Draw order is back piece, then the rotating piece, then the front piece.
 			GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),MainSceneTextures[14]);
 
 			// The rotated layer is 1.5 times the screen in each direction and is shifted left and
 			// up, so it covers more than the screen while it tilts.
-			GUI.BeginGroup(new Rect(-Screen.width/5f, -300f, tmpsrysize,tmpsrysize2));
+			GUI.BeginGroup(new Rect(-Screen.width/5f, -300f, backgroundwidth,backgroundheight));
 
-			GUIUtility.RotateAroundPivot(skyrotating, new Vector2(tmpsrysize/2,tmpsrysize2/2) );
-			GUI.DrawTexture(new Rect(0,0, tmpsrysize, tmpsrysize2), MainSceneTextures[15]);
+			GUIUtility.RotateAroundPivot(skyrotating, new Vector2(backgroundwidth/2,backgroundheight/2) );
+			GUI.DrawTexture(new Rect(0,0, backgroundwidth, backgroundheight), MainSceneTextures[15]);
 			// Undo the rotation so the GUI drawn after this is not rotated.
-			GUIUtility.RotateAroundPivot(-skyrotating, new Vector2(tmpsrysize/2,tmpsrysize2/2) );
+			GUIUtility.RotateAroundPivot(-skyrotating, new Vector2(backgroundwidth/2,backgroundheight/2) );
 
 			GUI.EndGroup();
 			
 			GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),MainSceneTextures[13]);
 			
 			// Integer half height divided by 5.1. At a height of 1920, 960/5.1 ≈ 188.2.
-			float tmpheight = Screen.height/2;
-			woodsizeheight = tmpheight/5.1f;
+			float woodsize = Screen.height/2;
+			woodsizeheight = woodsize/5.1f;
 
 			float width2=Screen.width/7;
-			float tmpwidth = Screen.width-width2;
+			float logowidth = Screen.width-width2;
 			
 			// These caps stop the sizes from growing past fixed pixel widths on large screens.
-			if(tmpwidth>1012){
-				tmpwidth=1012;
+			if(logowidth>1012){
+				logowidth=1012;
 			}
 			
 			// The logo keeps a 1.5555 aspect ratio, so a width of 1012 gives a height of about
 			// 650.6.
-			float wood_logoheight=tmpwidth/1.5555f;
+			float logoheight=logowidth/1.5555f;
 			
-			float tmpwidth2 = Screen.width/8;
-			if(tmpwidth2>116){
-				tmpwidth2=116;
+			float topbuttonsize = Screen.width/8;
+			if(topbuttonsize>116){
+				topbuttonsize=116;
 			}
-			float tmpwidth3 = Screen.width-Screen.width/2.5f;
-			if(tmpwidth3>627){
-				tmpwidth3=627;
+			float playsize = Screen.width-Screen.width/2.5f;
+			if(playsize>627){
+				playsize=627;
 			}
 			
 			button2size = Screen.width-Screen.width/1.7f;
@@ -658,12 +658,12 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			// Mode buttons use a 2.75 aspect ratio, so a width of 470 gives a height of about
 			// 170.9.
 			button2height = button2size/2.75f;
-			float tmpwidth4 = Screen.width/4;
-			if(tmpwidth4>308){
-				tmpwidth4=308;
+			float morebuttonsize = Screen.width/4;
+			if(morebuttonsize>308){
+				morebuttonsize=308;
 			}
 			
-			float tmpwidth5 = tmpwidth4/2.75f;
+			float morebuttonheight = morebuttonsize/2.75f;
 			
 			if(!GameInfos.LevelsVisible&&!GameInfos.HowToPlayVisible){
 				
@@ -685,9 +685,9 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 						logostep=1;
 					}
 				}
-				GUI.DrawTexture(new Rect(Screen.width/2-tmpwidth/2,logoYpos.y,tmpwidth,wood_logoheight),MainSceneTextures[5]);
+				GUI.DrawTexture(new Rect(Screen.width/2-logowidth/2,logoYpos.y,logowidth,logoheight),MainSceneTextures[5]);
 				
-				if(GUI.Button(new Rect(10,10,tmpwidth2,tmpwidth2),string.Empty,SettingsStyle)){
+				if(GUI.Button(new Rect(10,10,topbuttonsize,topbuttonsize),string.Empty,SettingsStyle)){
 					clickplay();
 					if(GameInfos.settingsexpanded){
 						GameInfos.settingsexpanded=false;
@@ -701,7 +701,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 					if(!GameInfos.HDEnabled){
 						// Textures are chosen in Awake from the HD suffix, so the toggle takes
 						// effect only through the scene load that follows.
-						if(GUI.Button(new Rect(12+tmpwidth2,10,tmpwidth2,tmpwidth2),string.Empty,HD0Style)){
+						if(GUI.Button(new Rect(12+topbuttonsize,10,topbuttonsize,topbuttonsize),string.Empty,HD0Style)){
 							clickplay();
 							GameInfos.HDEnabled = true;
 							PlayerPrefs.SetInt("HD",1);
@@ -709,7 +709,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 						}
 					}
 					else{
-						if(GUI.Button(new Rect(12+tmpwidth2,10,tmpwidth2,tmpwidth2),string.Empty,HD1Style)){
+						if(GUI.Button(new Rect(12+topbuttonsize,10,topbuttonsize,topbuttonsize),string.Empty,HD1Style)){
 							clickplay();
 							GameInfos.HDEnabled = false;
 							PlayerPrefs.SetInt("HD",0);
@@ -719,7 +719,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 				}
 				
 				if(soundenabled){
-					if(GUI.Button(new Rect(Screen.width-(tmpwidth2+10),10,tmpwidth2,tmpwidth2),string.Empty,SoundStyle)){
+					if(GUI.Button(new Rect(Screen.width-(topbuttonsize+10),10,topbuttonsize,topbuttonsize),string.Empty,SoundStyle)){
 						clickplay();
 						PlayerPrefs.SetInt("Sound",0);
 						soundenabled=false;
@@ -727,7 +727,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 					}
 				}
 				else{
-					if(GUI.Button(new Rect(Screen.width-(tmpwidth2+10),10,tmpwidth2,tmpwidth2),string.Empty,SoundStyle2)){
+					if(GUI.Button(new Rect(Screen.width-(topbuttonsize+10),10,topbuttonsize,topbuttonsize),string.Empty,SoundStyle2)){
 						clickplay();
 						soundenabled=true;
 						PlayerPrefs.SetInt("Sound",1);
@@ -735,7 +735,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 					}
 				}
 				
-				layerSelectPos=new Rect((Screen.width/2-tmpwidth3/2),(Screen.height/2-tmpwidth3/2)+tmpwidth3/10,tmpwidth3,tmpwidth3);
+				layerSelectPos=new Rect((Screen.width/2-playsize/2),(Screen.height/2-playsize/2)+playsize/10,playsize,playsize);
 				curEvent = Event.current;
 				
 				
@@ -746,7 +746,7 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 				}
 				
 				
-				if(GUI.Button(new Rect((Screen.width/2-tmpwidth3/2),(Screen.height/2-tmpwidth3/2)+tmpwidth3/10,tmpwidth3,tmpwidth3),string.Empty,PlayStyle)){
+				if(GUI.Button(new Rect((Screen.width/2-playsize/2),(Screen.height/2-playsize/2)+playsize/10,playsize,playsize),string.Empty,PlayStyle)){
 					clickplay();
 					StartCoroutine(showleveldrawer(true));
 				}
@@ -945,31 +945,31 @@ public class MainScreenScript : MonoBehaviour, StartApp.StartAppWrapper.AdEventL
 			
 			// Footer buttons are a quarter of the screen wide, capped at 308, and sit 1.1 of their
 			// height above the bottom edge.
-			if(GUI.Button(new Rect(10f,Screen.height-tmpwidth5*1.1f,tmpwidth4,tmpwidth5),string.Empty,FBInviteStyle)){
+			if(GUI.Button(new Rect(10f,Screen.height-morebuttonheight*1.1f,morebuttonsize,morebuttonheight),string.Empty,FBInviteStyle)){
 				clickplay();
 				
 				Application.OpenURL("http://games.example/ncmfb.php");
 			}
 			
 			
-			if(GUI.Button(new Rect(Screen.width-tmpwidth4-10,Screen.height-tmpwidth5*1.1f,tmpwidth4,tmpwidth5),string.Empty,HowToPlayStyle)){
+			if(GUI.Button(new Rect(Screen.width-morebuttonsize-10,Screen.height-morebuttonheight*1.1f,morebuttonsize,morebuttonheight),string.Empty,HowToPlayStyle)){
 				clickplay();
 				GameInfos.HowToPlayVisible = true;
 			}
 			
 			// Each footer button gets two text lines from the language table: [2]/[3] for
 			// how-to-play, [4]/[5] for more games and [6]/[7] for invite.
-			GUI.Label ( new Rect(Screen.width-tmpwidth4-10+statssize/2.5f,Screen.height-tmpwidth5*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][2],MiniStatsStyle7);
-			GUI.Label ( new Rect(Screen.width-tmpwidth4-10+statssize/2.5f,Screen.height-tmpwidth5*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][3],MiniStatsStyle7);
+			GUI.Label ( new Rect(Screen.width-morebuttonsize-10+statssize/2.5f,Screen.height-morebuttonheight*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][2],MiniStatsStyle7);
+			GUI.Label ( new Rect(Screen.width-morebuttonsize-10+statssize/2.5f,Screen.height-morebuttonheight*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][3],MiniStatsStyle7);
 			
-			GUI.Label ( new Rect((Screen.width/2-tmpwidth4/2)+statssize/2.2f,Screen.height-tmpwidth5*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][4],MiniStatsStyle7);
-			GUI.Label ( new Rect((Screen.width/2-tmpwidth4/2)+statssize/2.2f,Screen.height-tmpwidth5*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][5],MiniStatsStyle7);
+			GUI.Label ( new Rect((Screen.width/2-morebuttonsize/2)+statssize/2.2f,Screen.height-morebuttonheight*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][4],MiniStatsStyle7);
+			GUI.Label ( new Rect((Screen.width/2-morebuttonsize/2)+statssize/2.2f,Screen.height-morebuttonheight*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][5],MiniStatsStyle7);
 
-			GUI.Label ( new Rect(10+statssize/2.8f,Screen.height-tmpwidth5*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][6],MiniStatsStyle7);
-			GUI.Label ( new Rect(10+statssize/2.8f,Screen.height-tmpwidth5*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][7],MiniStatsStyle7);
+			GUI.Label ( new Rect(10+statssize/2.8f,Screen.height-morebuttonheight*0.95f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][6],MiniStatsStyle7);
+			GUI.Label ( new Rect(10+statssize/2.8f,Screen.height-morebuttonheight*0.55f,statssize,statssize2),GameInfos.Languages[GameInfos.languageID][7],MiniStatsStyle7);
 			
 			
-			if(GUI.Button(new Rect(Screen.width/2-tmpwidth4/2,Screen.height-tmpwidth5*1.1f,tmpwidth4,tmpwidth5),string.Empty,MoreGamesStyle)){
+			if(GUI.Button(new Rect(Screen.width/2-morebuttonsize/2,Screen.height-morebuttonheight*1.1f,morebuttonsize,morebuttonheight),string.Empty,MoreGamesStyle)){
 				clickplay();
 				Application.OpenURL("https://play.google.com/store/apps/developer?id=games.example");
 			}
